@@ -72,11 +72,11 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Always reloads Stage3, whatever stage is current.
+    /// Reloads the stage that is current.
     /// </summary>
     public void GameRetry()
     {
-        SceneManager.LoadScene("Stage3");
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 
     public static float getGameClearFlag()

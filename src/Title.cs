@@ -64,9 +64,9 @@ public class Title : MonoBehaviour
             {
                 TitleText[i].SetActive(false);
             }
-            // isStageChallange can be 5 after clearing stage 4, which would index a fifth stage
-            // image.
-            for (i = 1; i <= Player.isStageChallange; i++)
+            // isStageChallange can be 5 after clearing stage 4, so the loop also stops at the stage
+            // images there are.
+            for (i = 1; i <= Player.isStageChallange && i <= StageImage.Length; i++)
             {
                 StageImage[i - 1].SetActive(true);
                 
