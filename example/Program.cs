@@ -111,8 +111,7 @@ public static class Game
     {
         var o = Make("Title");
         var title = o.AddComponent<Title>();
-        Audio(o, "Click");
-        title.sound1 = Sound("Click");
+        title.sound1 = Audio(o, "Click").clip;
         title.TitleText = Enumerable.Range(1, 4).Select(i => Make("TitleText" + i)).ToArray();
         title.TitleText[3].SetActive(false);
         title.StageImage = new GameObject[4];
@@ -161,9 +160,8 @@ public static class Game
         lap.lapTimeText = lap.gameObject.AddComponent<Text>();
         var ball = Make("Player", tag: "Player");
         ball.AddComponent<Rigidbody2D>();
-        Audio(ball, "Bounce");
         var player = ball.AddComponent<Player>();
-        player.sound1 = Sound("Bounce");
+        player.sound1 = Audio(ball, "Bounce").clip;
         player.myManager = manager;
         player.myCount = count;
         player.myTimer = timer;

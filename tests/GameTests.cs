@@ -30,7 +30,7 @@ public class GameTests
         for (int i = 0; i < bestTimes.Length; i++) PlayerPrefs.SetFloat("SaveBestTime" + (i + 1), bestTimes[i]);
     }
 
-    static float Y(string output) => float.Parse(Regex.Match(output, @"Player at \(([-\d.]+), ([-\d.]+)").Groups[2].Value);
+    static float At(string output, int axis) => float.Parse(Regex.Match(output, @"Player at \(([-\d.]+), ([-\d.]+)").Groups[axis].Value);
 
     [Fact]
     public void TitleShowsUnlockedStagesAndBestTimes()
@@ -72,7 +72,7 @@ public class GameTests
     {
         var output = Play(ToStage1 + "touch WallBottom\n5\nlook");
         Assert.Contains("play Bounce", output);
-        Assert.True(Y(output) > 9);
+        Assert.True(At(output, 2) > 9);
         Play(ToStage1 + "touch GravityChangeBottom");
         Assert.Equal(9.8f, Physics2D.gravity.y);
         Play(ToStage1 + "touch GravityChangeBottom\ntouch GravityChangeTop");
@@ -152,9 +152,8 @@ public class GameTests
     public void SpeedOverTheLimitIsDampedOnXOnly()
     {
         var output = Play(ToStage1 + "99 RightArrow\nlook");
-        Assert.Contains("Player at (", output);
-        Assert.True(float.Parse(Regex.Match(output, @"Player at \(([\d.]+)").Groups[1].Value) < 80.8f);
-        Assert.Equal(-19.80f, Y(output));
+        Assert.Equal(59.00f, At(output, 1));
+        Assert.Equal(-19.80f, At(output, 2));
     }
 
     [Fact]
