@@ -59,7 +59,7 @@ namespace UnityEngine
 
         static List<T> Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 
-        static void Send(object target, string method, params object[] args) =>
+        internal static object Send(object target, string method, params object[] args) =>
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(target, args);
     }
 
@@ -126,7 +126,7 @@ namespace UnityEngine
         /// Runs the named IEnumerator method up to its first yield, then resumes it each frame it is due.
         /// </summary>
         public void StartCoroutine(string methodName) =>
-            Step((IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null));
+            Step((IEnumerator)Engine.Send(this, methodName));
 
         void Step(IEnumerator routine)
         {
