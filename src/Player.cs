@@ -25,7 +25,7 @@ public class Player : MonoBehaviour
     AudioSource audioSource;
 
     //ステージクリア時 次のステージを挑戦可にするための変数
-    public static int isStageChallange = 1;
+    public static int unlockedStage = 1;
     //各ステージにおける最高記録を保存
     public static float[] BestTime = new float[4];
 
@@ -155,9 +155,9 @@ public class Player : MonoBehaviour
         {
             Physics2D.gravity = new Vector2(0, -9.8f);
 
-            if (isStageChallange < 2)
+            if (unlockedStage < 2)
             {
-                isStageChallange = 2;
+                unlockedStage = 2;
             }
             // 0 means no record yet, so the first clear is always kept.
             if (BestTime[0] == 0.0f || BestTime[0] > LapTimer.countLapTime)
@@ -166,7 +166,7 @@ public class Player : MonoBehaviour
             }
             //変数をセーブする
             PlayerPrefs.SetFloat("SaveBestTime1", BestTime[0]);
-            PlayerPrefs.SetInt("SaveStageClear", isStageChallange);
+            PlayerPrefs.SetInt("SaveStageClear", unlockedStage);
             // Destroy takes effect at the end of the frame, so the StageClear call below still
             // runs.
             Destroy(gameObject);
@@ -176,9 +176,9 @@ public class Player : MonoBehaviour
         {
             Physics2D.gravity = new Vector2(0, -9.8f);
 
-            if (isStageChallange < 3)
+            if (unlockedStage < 3)
             {
-                isStageChallange = 3;
+                unlockedStage = 3;
             }
             if (BestTime[1] == 0.0f || BestTime[1] > LapTimer.countLapTime)
             {
@@ -186,7 +186,7 @@ public class Player : MonoBehaviour
             }
 
             PlayerPrefs.SetFloat("SaveBestTime2", BestTime[1]);
-            PlayerPrefs.SetInt("SaveStageClear", isStageChallange);
+            PlayerPrefs.SetInt("SaveStageClear", unlockedStage);
             Destroy(gameObject);
             myManager.StageClear();
         }
@@ -194,16 +194,16 @@ public class Player : MonoBehaviour
         {
             Physics2D.gravity = new Vector2(0, -9.8f);
 
-            if (isStageChallange < 4)
+            if (unlockedStage < 4)
             {
-                isStageChallange = 4;
+                unlockedStage = 4;
             }
             if (BestTime[2] == 0.0f || BestTime[2] > LapTimer.countLapTime)
             {
                 BestTime[2] = LapTimer.countLapTime;
             }
             PlayerPrefs.SetFloat("SaveBestTime3", BestTime[2]);
-            PlayerPrefs.SetInt("SaveStageClear", isStageChallange);
+            PlayerPrefs.SetInt("SaveStageClear", unlockedStage);
             Destroy(gameObject);
             myManager.StageClear();
         }
@@ -211,16 +211,16 @@ public class Player : MonoBehaviour
         {
             Physics2D.gravity = new Vector2(0, -9.8f);
 
-            if (isStageChallange < 5)
+            if (unlockedStage < 5)
             {
-                isStageChallange = 5;
+                unlockedStage = 5;
             }
             if (BestTime[3] == 0.0f || BestTime[3] > LapTimer.countLapTime)
             {
                 BestTime[3] = LapTimer.countLapTime;
             }
             PlayerPrefs.SetFloat("SaveBestTime4", BestTime[3]);
-            PlayerPrefs.SetInt("SaveStageClear", isStageChallange);
+            PlayerPrefs.SetInt("SaveStageClear", unlockedStage);
             Destroy(gameObject);
             myManager.StageClear();
         }

@@ -28,12 +28,12 @@ public class Title : MonoBehaviour
         if (PlayerPrefs.HasKey("SaveStageClear"))
         {
             //ファイルからロードして変数に代入する
-            Player.isStageChallange = PlayerPrefs.GetInt("SaveStageClear");
+            Player.unlockedStage = PlayerPrefs.GetInt("SaveStageClear");
         }
         else
         {
             // A first run with no save unlocks only stage 1.
-            Player.isStageChallange = 1;
+            Player.unlockedStage = 1;
         }
         // A missing key gives 0, which the rest of the code reads as no record.
         Player.BestTime[0] = PlayerPrefs.GetFloat("SaveBestTime1");//ファイルからロードして変数に代入する
@@ -43,7 +43,7 @@ public class Title : MonoBehaviour
         audioSource = GetComponent<AudioSource>();
 
         // 4 or more means stage 3 was cleared.
-        if (Player.isStageChallange > 3)
+        if (Player.unlockedStage > 3)
         {
             TitleText[3].SetActive(true);
         }
@@ -64,9 +64,9 @@ public class Title : MonoBehaviour
             {
                 TitleText[i].SetActive(false);
             }
-            // isStageChallange can be 5 after clearing stage 4, so the loop also stops at the stage
+            // unlockedStage can be 5 after clearing stage 4, so the loop also stops at the stage
             // images there are.
-            for (i = 1; i <= Player.isStageChallange && i <= StageImage.Length; i++)
+            for (i = 1; i <= Player.unlockedStage && i <= StageImage.Length; i++)
             {
                 StageImage[i - 1].SetActive(true);
                 
