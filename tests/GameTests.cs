@@ -13,11 +13,10 @@ public class GameTests
 {
     const string ToStage1 = "1 Space\nclick OnClickToStage1\n51\n";
     const string ToEnding = "1 Space\nclick OnClickToStage4\n51\ntouch Finish4\nclick ButtonToEnding\n";
-    readonly string prefs = Path.GetTempFileName();
+    public GameTests() => Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
 
     string Play(string lines)
     {
-        Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs);
         var output = new StringWriter();
         Game.Run(new StringReader(lines), output);
         return output.ToString();
@@ -25,7 +24,6 @@ public class GameTests
 
     void Save(int stageClear, params float[] bestTimes)
     {
-        Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs);
         PlayerPrefs.SetInt("SaveStageClear", stageClear);
         for (int i = 0; i < bestTimes.Length; i++) PlayerPrefs.SetFloat("SaveBestTime" + (i + 1), bestTimes[i]);
     }
